@@ -18,8 +18,8 @@ public class MainMenuScript : MonoBehaviour
 		// Preferences are set up first, because the first-time flag is read right after this.
 		PlayerPreferences.Instance.SetPlayerPrefernces();
 
-		// If the key is still absent here, GetInt returns 0 and playingFirstTime is false.
-		// GetGameSettingValues only writes 1 afterwards, so a later launch reads it as true.
+		// SetPlayerPrefernces has written 1 on the first launch, so the first launch plays the
+		// tutorial until its first kill clears the flag.
 		if (PlayerPrefs.GetInt(Constants.PLAYER_PREF_PLAYING_FIRST_TIME) == 1)
 		{
 			Constants.playingFirstTime = true;

@@ -34,7 +34,7 @@ public class SniperView : MonoBehaviour {
 
 		currentGun = this.gameObject.GetComponent<GunSelectionScript>().currentGun;
 		
-		if(currentGun == GunType.SNIPER)
+		if(currentGun == GunType.Sniper)
 		{
 			sniperViewButton.SetActive(true);
 		}
