@@ -33,7 +33,11 @@ public static class Host
 	public static Vector2? ScreenPoint(string name)
 	{
 		GameObject go = GameObject.Find(name);
-		if (go == null) return null;
+		return go == null ? null : ScreenPoint(go);
+	}
+
+	static Vector2? ScreenPoint(GameObject go)
+	{
 		foreach (Camera c in Cameras())
 		{
 			Vector3 p = c.WorldToScreenPoint(Center(go));
@@ -92,12 +96,12 @@ public static class Host
 		List<GameObject> objects = Engine.SceneObjects();
 		foreach (GameObject go in objects)
 		{
-			if (go.GetComponent<TextMesh>() != null && go.GetComponent<TextMesh>().text != "") texts.Add("\"" + go.GetComponent<TextMesh>().text + "\"");
+			if (go.GetComponent<TextMesh>() != null && go.GetComponent<TextMesh>().text != "" && ScreenPoint(go).HasValue) texts.Add("\"" + go.GetComponent<TextMesh>().text + "\"");
 			if (Scenes.Buttons.Contains(go) && go.GetComponent<Collider>() != null) buttons.Add(go.name);
 			ParticleSystem ps = go.GetComponent<ParticleSystem>();
 			ParticleEmitter pe = go.GetComponent<ParticleEmitter>();
 			if ((ps != null && ps.isPlaying) || (pe != null && pe.emit)) effects.Add(go.name);
-			if (go.GetComponent<iTween>() != null)
+			if (go.GetComponent<iTween>() != null && !Scenes.Buttons.Contains(go))
 			{
 				Renderer r = go.GetComponent<Renderer>();
 				moving.Add(go.name + " at " + go.transform.position + " turned " + go.transform.eulerAngles + " scale " + F(go.transform.localScale.x) + (r != null ? " alpha " + F(r.material.color.a) : ""));

@@ -51,7 +51,7 @@ public class BulletHandler : MonoBehaviour
 				// Climbs six parents from the head collider, so the enemy root must sit exactly
 				// six levels above it.
 				GameObject enemy = other.gameObject.transform.parent.parent.parent.parent.parent.parent.gameObject;
-				enemy.GetComponent<EnemyHandler>().KillEnemy();
+				enemy.GetComponent<CivilFighterHandler>().EnemyKilled();
 				GameObject.Find("EventBroadcaster").GetComponent<EventBroadcaster>().HeadShot();
 				Destroy(gameObject, 00.1f);
 			}

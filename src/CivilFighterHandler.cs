@@ -400,6 +400,10 @@ public class CivilFighterHandler : MonoBehaviour
 	/// </summary>
 	public void SetEnemyDirection()
 	{
+		// Faces the player, then turns a right angle to a random side, so the enemy crosses the
+		// player's view.
+		transform.LookAt(new Vector3(player.transform.position.x, transform.position.y, player.transform.position.z));
+		transform.Rotate(0, Random.Range(0, 2) == 0 ? 90 : -90, 0);
 	}
 	
 	/// <summary>

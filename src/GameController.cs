@@ -194,6 +194,7 @@ public class GameController : MonoBehaviour
 	}
 	
 	void FireButtonClicked(){
+		sniperBulletsCount--;
 		if(playerState != PlayerState.Hide){
 			playerState = PlayerState.Firing;
 		}

@@ -108,8 +108,8 @@ public class GunFireScript : MonoBehaviour {
 			if(hit.collider.transform.tag  == "Head" || hit.collider.transform.tag == "Enemy")
 			{	
 				Constants.bulletHitPoint = hit.point;
-				// Head and Enemy colliders must carry a CivilFighterHandler on the same object.
-				hit.collider.gameObject.GetComponent<CivilFighterHandler>().EnemyKilled();
+				// The enemy's root carries the CivilFighterHandler; the Head collider sits below it.
+				hit.collider.transform.root.GetComponent<CivilFighterHandler>().EnemyKilled();
 				ParticleEmitter clone = Instantiate(blood,Constants.bulletHitPoint,gameObject.transform.rotation) as ParticleEmitter;
 				clone.emit = true;
 				
