@@ -71,7 +71,8 @@ public static partial class Scenes
 		// The world: a street between two buildings, cars, low blockers, barrels.
 		GameObject positions = Obj("EnemyPositions", null, 0, 0, 0);
 		EnemyPositions enemyPositions = positions.AddComponent<EnemyPositions>();
-		float[,] spots = { { -20, 40 }, { -6, 38 }, { 0, 30 }, { 6, 45 }, { 12, 35 }, { 20, 50 }, { -12, 55 }, { 9, 54 }, { -18, 65 }, { 15, 70 } };
+		// Four positions stand close around each barrel, so that one blast can take several enemies.
+		float[,] spots = { { -20, 40 }, { -7.5f, 37 }, { -4.5f, 37 }, { -6.8f, 38.2f }, { -5.2f, 38.2f }, { 7.5f, 53 }, { 10.5f, 53 }, { 8.2f, 54.2f }, { 9.8f, 54.2f }, { 15, 70 } };
 		enemyPositions.enemyPositions = new Transform[spots.GetLength(0)];
 		for (int i = 0; i < spots.GetLength(0); i++)
 			enemyPositions.enemyPositions[i] = Obj("Position" + i, positions, spots[i, 0], 0, spots[i, 1], i % 3 == 0 ? "WalkingPosition" : null).transform;
@@ -84,7 +85,7 @@ public static partial class Scenes
 		Box("BuildingLeft", null, -32, 10, 50, new Vector3(4, 20, 90), "Building");
 		Box("BuildingRight", null, 32, 10, 50, new Vector3(4, 20, 90), "Building");
 		Box("BuildingBack", null, 0, 10, 92, new Vector3(68, 20, 4), "Building");
-		Box("Car", null, 22, 0.75f, 62, new Vector3(2, 1.5f, 4), "Car");
+		Box("Car", null, -25, 0.75f, 20, new Vector3(2, 1.5f, 4), "Car");
 		Box("BlockerFront", null, 0, -3, 14, new Vector3(64, 2, 1), "Blocker");
 		Box("Street", null, 0, -0.5f, 50, new Vector3(60, 1, 80));
 		GameObject fires = Obj("Fires", null, 0, 0, 0);

@@ -97,7 +97,8 @@ public static class Host
 		foreach (GameObject go in objects)
 		{
 			if (go.GetComponent<TextMesh>() != null && go.GetComponent<TextMesh>().text != "" && ScreenPoint(go).HasValue) texts.Add("\"" + go.GetComponent<TextMesh>().text + "\"");
-			if (Scenes.Buttons.Contains(go) && go.GetComponent<Collider>() != null) buttons.Add(go.name);
+			if (Scenes.Buttons.Contains(go) && go.GetComponent<Collider>() != null && ScreenPoint(go).HasValue) buttons.Add(go.name);
+			if (go.name == "Lock" && ScreenPoint(go).HasValue) buttons.Add(go.transform.parent.name + " (locked)");
 			ParticleSystem ps = go.GetComponent<ParticleSystem>();
 			ParticleEmitter pe = go.GetComponent<ParticleEmitter>();
 			if ((ps != null && ps.isPlaying) || (pe != null && pe.emit)) effects.Add(go.name);
@@ -120,6 +121,7 @@ public static class Host
 				+ ", gun tilt " + F(Turn(GameObject.Find("Gun").transform.localEulerAngles.y)));
 			foreach (GameObject go in objects)
 			{
+				if (go.tag == "Barrel" || go.tag == "Car") s.AppendLine(go.tag + " " + go.name + ": " + Bearing(Center(go)));
 				if (go.tag == "Enemy")
 				{
 					string line = "Enemy " + go.name + ": " + Bearing(Center(go));
