@@ -39,13 +39,13 @@ public static partial class Scenes
 		GameObject standUp = Hidden(Button("StandUpButton", h, -6.5f, -3.5f, 0, "HideViewButton"));
 		GameObject pause = Button("PauseButton", h, 7.5f, 4.8f, 0, "PauseButton");
 		GameObject healthPackButton = Button("HealthPackButton", h, -6.5f, -1, 0, "HealthPackButton");
-		GameObject pausedLayer = Hidden(Obj("GamePausedLayer", h, 0, 0, -1));
+		GameObject pausedLayer = Hidden(Text("GamePausedLayer", h, 0, 2, -1, "PAUSED").gameObject);
 		Button("ResumeButton", pausedLayer, 0, 0, 0, "ResumeButton");
-		GameObject overLayer = Hidden(Obj("GameOverLayer", h, 0, 0, -1));
+		GameObject overLayer = Hidden(Text("GameOverLayer", h, 0, 3, -1, "GAME OVER").gameObject);
 		Button("RetryButton", overLayer, -2, -2, 0, "RetryButton");
 		Button("HomeButton", overLayer, 2, -2, 0, "HomeButton");
 		TextMesh reason = Text("GameOverReason", overLayer, 0, 2, 0);
-		GameObject completedLayer = Hidden(Obj("LevelCompletedLayer", h, 0, 0, -1));
+		GameObject completedLayer = Hidden(Text("LevelCompletedLayer", h, 0, 3, -1, "LEVEL COMPLETED").gameObject);
 		Button("ContinueButton", completedLayer, 0, -2, 0, "ContinueButton");
 		GameObject results = Obj("Results", h, 0, 0, -1.5f);
 		foreach (GameObject b in Buttons) b.AddComponent<ButtonPressScript>().hudCamera = hud;
@@ -56,17 +56,17 @@ public static partial class Scenes
 		Text("Time", h, 4, 5, 0).gameObject.AddComponent<GameTimeScript>();
 		GameObject healthBar = Obj("HealthBar", h, -6, 4, 0);
 		healthBar.AddComponent<Renderer>();
-		GameObject crosshair = Obj("Crosshair", h, 0, 0, 0);
-		GameObject onTarget = Hidden(Obj("OnTargetCrosshair", h, 0, 0, 0));
-		GameObject overlay = Hidden(Obj("SniperViewOverlay", h, 0, 0, 0.5f));
-		GameObject headshotImage = Hidden(Obj("HeadshotImage", h, 0, 2, 0));
+		GameObject crosshair = Text("Crosshair", h, 0, 0, 0, "+").gameObject;
+		GameObject onTarget = Hidden(Text("OnTargetCrosshair", h, 0, 0, 0, "(+) on target").gameObject);
+		GameObject overlay = Hidden(Text("SniperViewOverlay", h, 0, -0.5f, 0.5f, "(scope)").gameObject);
+		GameObject headshotImage = Hidden(Text("HeadshotImage", h, 0, 2, 0, "HEADSHOT").gameObject);
 		headshotImage.AddComponent<Renderer>();
-		GameObject blood = Hidden(Obj("OnScreenBlood", h, 0, 0, 0.2f));
+		GameObject blood = Hidden(Text("OnScreenBlood", h, 0, 1, 0.2f, "(blood)").gameObject);
 		blood.AddComponent<Renderer>();
 		GameObject pack = Obj("HealthPack", h, -6.5f, 0, 0.5f);
 		HealthPack healthPack = pack.AddComponent<HealthPack>();
-		healthPack.healthPack_default = Obj("HealthPackFull", pack, 0, 0, 0);
-		healthPack.healthPack_used = Hidden(Obj("HealthPackUsed", pack, 0, 0, 0));
+		healthPack.healthPack_default = Text("HealthPackFull", pack, 0, 0, 0, "Health pack").gameObject;
+		healthPack.healthPack_used = Hidden(Text("HealthPackUsed", pack, 0, 0, 0, "Health pack used").gameObject);
 
 		// The world: a street between two buildings, cars, low blockers, barrels.
 		GameObject positions = Obj("EnemyPositions", null, 0, 0, 0);

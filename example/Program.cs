@@ -15,7 +15,7 @@ public static class Host
 		Engine.LoadScene("MainMenu");
 	}
 
-	static Vector3 Center(GameObject go)
+	public static Vector3 Center(GameObject go)
 	{
 		BoxCollider box = go.GetComponent<BoxCollider>();
 		return box == null ? go.transform.position : go.transform.position + Vector3.Scale(go.transform.lossyScale, box.center);
@@ -79,12 +79,18 @@ public static class Host
 	static float Turn(float a) { a %= 360; return a > 180 ? a - 360 : a < -180 ? a + 360 : a; }
 	static string F(float f) { return f.ToString("0.0", CultureInfo.InvariantCulture); }
 
-	/// <summary>Degrees right and up from the main camera's aim to the point, and its distance.</summary>
-	public static string Bearing(Vector3 point)
+	/// <summary>Degrees right (x) and up (y) from the main camera's aim to the point.</summary>
+	public static Vector2 Angles(Vector3 point)
 	{
 		Transform aim = Camera.main.transform;
 		Vector3 d = point - aim.position;
-		return "right " + F(Turn(Yaw(d) - Yaw(aim.forward))) + " up " + F(Pitch(d) - Pitch(aim.forward)) + " at " + F(d.magnitude);
+		return new Vector2(Turn(Yaw(d) - Yaw(aim.forward)), Pitch(d) - Pitch(aim.forward));
+	}
+
+	static string Bearing(Vector3 point)
+	{
+		Vector2 a = Angles(point);
+		return "right " + F(a.x) + " up " + F(a.y) + " at " + F(Vector3.Distance(point, Camera.main.transform.position));
 	}
 
 	/// <summary>What the screen shows, then the PlayerPrefs.</summary>
@@ -96,7 +102,8 @@ public static class Host
 		List<GameObject> objects = Engine.SceneObjects();
 		foreach (GameObject go in objects)
 		{
-			if (go.GetComponent<TextMesh>() != null && go.GetComponent<TextMesh>().text != "" && ScreenPoint(go).HasValue) texts.Add("\"" + go.GetComponent<TextMesh>().text + "\"");
+			Renderer shade = go.GetComponent<Renderer>();
+			if (go.GetComponent<TextMesh>() != null && go.GetComponent<TextMesh>().text != "" && ScreenPoint(go).HasValue && (shade == null || shade.material.color.a > 0.05f)) texts.Add("\"" + go.GetComponent<TextMesh>().text + "\"");
 			if (Scenes.Buttons.Contains(go) && go.GetComponent<Collider>() != null && ScreenPoint(go).HasValue) buttons.Add(go.name);
 			if (go.name == "Lock" && ScreenPoint(go).HasValue) buttons.Add(go.transform.parent.name + " (locked)");
 			ParticleSystem ps = go.GetComponent<ParticleSystem>();
@@ -118,7 +125,8 @@ public static class Host
 			Transform aim = Camera.main.transform;
 			s.AppendLine("Player: " + game.playerState + ", health " + F(game.playerHealth) + ", bullets " + game.sniperBulletsCount
 				+ "; aim yaw " + F(Yaw(aim.forward)) + " pitch " + F(Pitch(aim.forward)) + ", field of view " + F(Camera.main.fieldOfView)
-				+ ", gun tilt " + F(Turn(GameObject.Find("Gun").transform.localEulerAngles.y)));
+				+ ", gun tilt " + F(Turn(GameObject.Find("Gun").transform.localEulerAngles.y))
+				+ ", gun shown: " + (GameObject.Find("SniperModel") != null ? "Sniper" : GameObject.Find("AK47") != null ? "AK47" : "none"));
 			foreach (GameObject go in objects)
 			{
 				if (go.tag == "Barrel" || go.tag == "Car") s.AppendLine(go.tag + " " + go.name + ": " + Bearing(Center(go)));

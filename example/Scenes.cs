@@ -103,7 +103,7 @@ public static partial class Scenes
 		music.loop = true;
 		MainMenuScript m = menu.AddComponent<MainMenuScript>();
 		m.ButtonPressSound = new AudioClip("ButtonPress", 0.2f);
-		m.LoadingLayer = Hidden(Obj("LoadingLayer", null, 0, 0, -2));
+		m.LoadingLayer = Hidden(Text("LoadingLayer", null, 0, 0, -2, "Loading...").gameObject);
 		m.PlayButton = Button("PlayButton", null, 0, 1.5f, 0, "PlayButton");
 		Button("HelpButton", null, 0, 0, 0, "HelpButton");
 		m.SoundOnButton = Button("Sound On", null, -4, -3, 0, "SoundButton");
@@ -113,7 +113,7 @@ public static partial class Scenes
 		m.RateButton = Button("Rate", null, 2, -3, 0, "RateButton");
 		m.LeaderBoard = Button("LeaderBoard", null, 4, -3, 0, "LeaderboardButton");
 		Button("Stats", null, 5, 3, 0, "StatsButton");
-		m.RateLayer = Hidden(Obj("RateLayer", null, 0, 0, -1));
+		m.RateLayer = Hidden(Text("RateLayer", null, 0, 1.5f, -1, "Rate us").gameObject);
 		Button("Like it", m.RateLayer, -1.5f, 0, 0, "LikeItButton");
 		Button("Cancel", m.RateLayer, 1.5f, 0, 0, "CancelButton");
 		Obj("EventBroadcaster", null, 0, 0, 0).AddComponent<EventBroadcaster>();
@@ -148,7 +148,7 @@ public static partial class Scenes
 		Button("LeftNavigation", null, -3.8f, -2, 0);
 		Button("RightNavigation", null, 3.8f, -2, 0);
 		Button("BackButton", null, -3.8f, 2.3f, 0);
-		s.LoadingView = Hidden(Obj("LoadingView", null, 0, 0, -1));
+		s.LoadingView = Hidden(Text("LoadingView", null, 0, 0, -1, "Loading...").gameObject);
 		s.AnimationCharacter = Obj("AnimationCharacter", null, -3, -2.5f, 0);
 		s.AnimaInitialPosition = Obj("AnimaInitialPosition", null, -3, -2.5f, 0);
 		s.AnimaFinalPosition = Obj("AnimaFinalPosition", null, 3, -2.5f, 0);
