@@ -16,6 +16,7 @@ static class Play
 		Time.timeScale = 1;
 		Constants.selectedLevel = 1;
 		Constants.playingFirstTime = Constants.isHeadshot = Constants.isSniperViewActive = false;
+		Constants.gameOver = Constants.gamePaused = Constants.levelCompleted = Constants.IsFiringStarted = false;
 		Engine.Log.Clear();
 		Engine.Errors.Clear();
 		Engine.OpenedUrls.Clear();
