@@ -221,7 +221,7 @@ public class LevelTests
 		Assert.Contains(-1, sides);
 		float health = game.playerHealth, bar = GameObject.Find("HealthBar").transform.localScale.x;
 		Engine.Wait(2);
-		Assert.True(game.playerHealth < health);
+		Assert.True(game.playerHealth <= health - 2);
 		Assert.Equal(bar - (health - game.playerHealth) / 150, GameObject.Find("HealthBar").transform.localScale.x, 3);
 		game.playerHealth = health = Constants.playerHealth / 2;
 		for (int i = 0; i < 600 && game.playerHealth == health; i++) Engine.Frame();
