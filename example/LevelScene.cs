@@ -126,12 +126,12 @@ public static partial class Scenes
 		soldier.GetComponent<BoxCollider>().center = new Vector3(0, 1, 0);
 		soldier.GetComponent<BoxCollider>().size = new Vector3(1, 2, 1);
 		soldier.AddComponent<Animator>();
+		soldier.AddComponent<EnemySoldierScript>().prefab_timer = timer;
 		EnemyHandler handler = soldier.AddComponent<EnemyHandler>();
 		handler.blood = bloodPrefab;
 		GameObject flash = Obj("SoldierMuzzleFlash", soldier, 0, 1.4f, 0.6f);
 		handler.muzzleFlash = flash.AddComponent<Renderer>();
 		handler.muzzleFlash.enabled = false;
-		soldier.AddComponent<EnemySoldierScript>().prefab_timer = timer;
 
 		// The game controller and the HUD scripts, which find each other on it.
 		GameObject controller = Obj("GameController", null, 0, 0, 0);

@@ -233,26 +233,37 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void J17_Placed_soldier_takes_a_position_fires_and_dies_from_a_bullet()
+	public void J17_Placed_soldier_walks_fires_runs_and_dies_from_a_bullet()
 	{
-		GameController game = Play.Level(1, true, 3);
+		GameController game = Play.Level(1, true, 11);
 		EnemyPositions spots = Play.Get<EnemyPositions>("EnemyPositions");
 		GameObject soldier = GameObject.Find("EnemySoldier");
+		EnemySoldierScript script = soldier.GetComponent<EnemySoldierScript>();
+		Animator animator = soldier.GetComponent<Animator>();
 		int index = soldier.GetComponent<EnemyHandler>().positionIndex;
 		Assert.Equal(spots.enemyPositions[index].position.ToString(), soldier.transform.position.ToString());
 		Assert.False(spots.enemyPositionsDictionary[index]);
-		Assert.Contains(Mathf.RoundToInt(soldier.transform.eulerAngles.y), new[] { 100, 130, 70, 300 });
+		Assert.Equal("WalkingPosition", spots.enemyPositions[index].tag);
+		Engine.Wait(1.5f);
+		Assert.Equal(EnemySoldierScript.EnemyState.Walking, script.enemyCurrentState);
+		Assert.True(animator.bools["Walking"]);
+		Assert.Equal(2, animator.floats["AxisY"]);
 		Play.ShootSky();
 		Engine.Wait(1);
-		Assert.Equal(EnemySoldierScript.EnemyState.Firing, soldier.GetComponent<EnemySoldierScript>().enemyCurrentState);
-		Assert.True(soldier.GetComponent<Animator>().bools["Attack1"]);
+		Assert.Equal(EnemySoldierScript.EnemyState.Firing, script.enemyCurrentState);
+		Assert.True(animator.bools["Attack1"]);
+		for (int i = 0; i < 600 && script.enemyCurrentState != EnemySoldierScript.EnemyState.Running; i++) Engine.Frame();
+		Engine.Frame();
+		Assert.Equal(1, System.Math.Abs(animator.floats["AxisX"]));
+		Engine.Wait(1.1f);
+		Assert.Equal(0, animator.floats["AxisX"]);
 		int kills = game.enemiesKilled;
 		Play.Shoot(Host.Center(soldier));
 		Engine.Wait(0.5f);
-		Assert.Equal(EnemySoldierScript.EnemyState.Die, soldier.GetComponent<EnemySoldierScript>().enemyCurrentState);
+		Assert.Equal(EnemySoldierScript.EnemyState.Die, script.enemyCurrentState);
 		Assert.True(spots.enemyPositionsDictionary[index]);
 		Assert.Equal(kills + 1, game.enemiesKilled);
-		Assert.True(soldier.GetComponent<Animator>().bools["Balancing"]);
+		Assert.True(animator.bools["Balancing"]);
 		Engine.Wait(2);
 		Assert.False(Play.Shown("EnemySoldier"));
 		Assert.Empty(Engine.Errors);
