@@ -109,7 +109,7 @@ public static class Host
 			ParticleSystem ps = go.GetComponent<ParticleSystem>();
 			ParticleEmitter pe = go.GetComponent<ParticleEmitter>();
 			if ((ps != null && ps.isPlaying) || (pe != null && pe.emit)) effects.Add(go.name);
-			if (go.GetComponent<iTween>() != null && !Scenes.Buttons.Contains(go))
+			if ((go.GetComponent<iTween>() != null || go.GetComponent<SmoothTouchMovement>() != null) && !Scenes.Buttons.Contains(go))
 			{
 				Renderer r = go.GetComponent<Renderer>();
 				moving.Add(go.name + " at " + go.transform.position + " turned " + go.transform.eulerAngles + " scale " + F(go.transform.localScale.x) + (r != null ? " alpha " + F(r.material.color.a) : ""));

@@ -15,6 +15,7 @@ public class MainMenuScript : MonoBehaviour
 	// Use this for initialization
 	void Start () 
 	{	
+		Time.timeScale = 1f;
 		// Preferences are set up first, because the first-time flag is read right after this.
 		PlayerPreferences.Instance.SetPlayerPrefernces();
 

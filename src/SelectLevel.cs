@@ -21,6 +21,7 @@ public class SelectLevel : MonoBehaviour
 	// Use this for initialization
 	void Start () 
 	{
+		Time.timeScale = 1f;
 		// A missing key reads as 0, which leaves every level locked.
 		levelsUnlocked = PlayerPrefs.GetInt(Constants.PLAYER_PREF_LEVELS_UNLOCKED);
 

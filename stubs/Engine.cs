@@ -56,20 +56,26 @@ namespace UnityEngine
 
 		public static void RegisterScene(string name, Action build) { scenes[name] = build; }
 
-		/// <summary>Unloads every object of the scene and builds the named one.</summary>
+		/// <summary>Unloads every object of the scene, builds the named one and runs its first frame.</summary>
 		public static void LoadScene(string name)
+		{
+			if (Load(name)) Step();
+		}
+
+		static bool Load(string name)
 		{
 			Action build;
 			if (!scenes.TryGetValue(name, out build))
 			{
 				Error("Level '" + name + "' couldn't be loaded because it is not a registered scene");
-				return;
+				return false;
 			}
 			Unload();
 			Time.timeSinceLevelLoad = 0;
 			Application.loadedLevelName = name;
 			Print("Scene loaded: " + name);
 			build();
+			return true;
 		}
 
 		internal static void RequestLoad(string name)
@@ -78,12 +84,12 @@ namespace UnityEngine
 			else Error("Level '" + name + "' couldn't be loaded because it is not a registered scene");
 		}
 
-		/// <summary>Runs one frame with these touches (none when empty).</summary>
+		/// <summary>Runs one frame with these touches (none when empty), then the first frame of a scene it loads.</summary>
 		public static void Frame(params Touch[] touches)
 		{
 			Input.touches = touches;
 			if (touches.Length > 0) Input.mousePosition = touches[0].position;
-			Step();
+			if (Step()) Step();
 		}
 
 		public static void Key(KeyCode key)
@@ -131,7 +137,7 @@ namespace UnityEngine
 				if (Live(s) && (s.started || !startedOnly)) Call(s, method);
 		}
 
-		static void Step()
+		static bool Step()
 		{
 			frame++;
 			frameDelta = FrameTime * Time.timeScale;
@@ -175,14 +181,11 @@ namespace UnityEngine
 			foreach (KeyValuePair<Object, float> d in doomed.ToArray())
 				if (Time.time >= d.Value - 1e-4f) { doomed.Remove(d); DestroyNow(d.Key); }
 
-			if (levelToLoad != null)
-			{
-				string name = levelToLoad;
-				levelToLoad = null;
-				LoadScene(name);
-			}
+			string name = levelToLoad;
+			levelToLoad = null;
 			Input.touches = new Touch[0];
 			Input.keys.Clear();
+			return name != null && Load(name);
 		}
 
 		internal static void Advance(Routine r)

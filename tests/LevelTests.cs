@@ -17,7 +17,7 @@ public class LevelTests
 		Assert.All(Play.Enemies(), e => Assert.Contains(spots.enemyPositions, p => Vector3.Distance(p.position, e.transform.position) < 0.7f));
 		Assert.Equal(9, spots.enemyPositionsDictionary.Count(p => !p.Value));
 		Assert.Equal(new[] { "15", "0/20", "-0-", "01:30" }, new[] { "BulletsCount", "TargetCount", "Score", "Time" }.Select(Play.Text));
-		Assert.Equal(0.5f, Play.Get<Renderer>("iTween Camera Fade").material.color.a, 1);
+		Assert.Equal(0.4f, Play.Get<Renderer>("iTween Camera Fade").material.color.a, 1);
 		Assert.True(Play.Logged("Sound: ReloadingSound plays"));
 		float banner = GameObject.Find("TargetBanner").transform.localPosition.y, bob = GameObject.Find("Indicator1").transform.position.y;
 		Engine.Wait(2.5f);
@@ -328,6 +328,9 @@ public class LevelTests
 		Engine.Frame();
 		Play.Tap("HomeButton");
 		Assert.Equal("MainMenu", Application.loadedLevelName);
+		Play.Tap("HelpButton");
+		Engine.Wait(1);
+		Assert.True(Play.Text("HelpText").Length > 5);
 		Play.Level();
 		Play.Get<GameController>("GameController").playerHealth = 0;
 		Engine.Frame();

@@ -31,6 +31,10 @@ public class OtherTests
 			new[] { "ScoreResult", "KillsResult", "HeadshotsResult", "AccuracyResult" }.Select(Play.Text));
 		Play.Tap("ContinueButton");
 		Assert.Equal("SelectLevel", Application.loadedLevelName);
+		float start = GameObject.Find("Levels").transform.position.x;
+		Play.Tap("RightNavigation");
+		Engine.Wait(1.2f);
+		Assert.Equal(start - 7.8f, GameObject.Find("Levels").transform.position.x, 3);
 		Assert.Empty(Engine.Errors);
 	}
 
