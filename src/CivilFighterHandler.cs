@@ -392,6 +392,8 @@ public class CivilFighterHandler : MonoBehaviour
 		GameObject.Find("EventBroadcaster").GetComponent<EventBroadcaster>().EnemyKilled();
 		// The 2-second delay lets the Death crossfade play before the object is removed.
 		Destroy(gameObject, 2f);
+		Destroy(changeEnemyStateTimer.gameObject, 2f);
+		Destroy(enemyFiringTimer.gameObject, 2f);
 		}
 	}
 	

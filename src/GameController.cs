@@ -75,7 +75,8 @@ public class GameController : MonoBehaviour
 
 	void HandleGameTimeOver_Event ()
 	{
-		GameOver ();
+		if (!Constants.levelCompleted)
+			GameOver ();
 	}
 
 	void HandleHealthPackButtonClicked_Event ()
@@ -112,7 +113,7 @@ public class GameController : MonoBehaviour
 		if(Input.GetKeyDown(KeyCode.Escape))
 		{
 			//if the game is not over or not paused then pause it
-			if ((Constants.gameOver == false)&&(Constants.gamePaused == false))
+			if ((Constants.gameOver == false)&&(Constants.gamePaused == false)&&(Constants.levelCompleted == false))
 			{	
 				GamePaused();
 			}	
@@ -123,7 +124,7 @@ public class GameController : MonoBehaviour
 			//if Opening level ( not a tutorial level) then only check game over conditions
 			if (!Constants.playingFirstTime){
 				//game is over if player health is <= 0
-				if((playerHealth <= 0 || sniperBulletsCount <= 0) && (numberOfLevelEnemies > 0 && !Constants.gameOver)){
+				if((playerHealth <= 0 || sniperBulletsCount <= 0) && (numberOfLevelEnemies > 0 && !Constants.gameOver) && enemiesKilled < numberOfLevelEnemies){
 					GameOver();
 				}
 				//Check if the level is completed or not, player wins if he kills all the required enemies
@@ -251,7 +252,8 @@ public class GameController : MonoBehaviour
 		Constants.levelCompleted = true;
 		
 		//increment the levels counter to unlock levels
-		PlayerPrefs.SetInt(Constants.PLAYER_PREF_LEVELS_UNLOCKED, currentLevel+1);	
+		if (currentLevel+1 > PlayerPrefs.GetInt(Constants.PLAYER_PREF_LEVELS_UNLOCKED))
+			PlayerPrefs.SetInt(Constants.PLAYER_PREF_LEVELS_UNLOCKED, currentLevel+1);	
 		
 		//set the maximum score
 		if (score > PlayerPrefs.GetFloat(Constants.PLAYER_PREF_MAX_SCORE))

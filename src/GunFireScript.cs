@@ -72,14 +72,14 @@ public class GunFireScript : MonoBehaviour {
 				//Gun 1
 				if(Input.touchCount > 0 && Time.time > gun_nextFire)
 				{
-						// gun_nextFire is checked once before this loop, so every touch on the
-						// Striker in the same frame fires.
+						// gun_nextFire is checked again for each touch, so two touches on the
+						// Striker in the same frame fire once.
 						for(int i = 0;i < Input.touchCount;i++)
 						{
 							ray = HudCamera.ScreenPointToRay(Input.GetTouch(i).position);
 							if(Physics.Raycast(ray, out hit)) 
 							{ 
-								if(hit.collider.transform.tag == "Striker")
+								if(hit.collider.transform.tag == "Striker" && Time.time > gun_nextFire)
 								{
 								OnStikeButtonClick(); 
 								}

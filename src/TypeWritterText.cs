@@ -10,8 +10,8 @@ public class TypeWritterText : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		// Cleared first so the letters build up from nothing rather than being added after the
-		// text set in the scene.
+		// The text set in the scene is kept, then cleared so the letters build up from nothing.
+		text = GetComponent<TextMesh>().text;
 		GetComponent<TextMesh>().text = string.Empty;
 		
 		StartCoroutine(TypeText());

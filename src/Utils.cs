@@ -72,7 +72,7 @@ public class Utils
 	public static float getMultiObjectY(Transform obj) 
 	{
 		float scaleY = obj.localScale.y;
-		return(scaleY)*960.0f/640.0f * (Screen.width/(float)Screen.height);
+		return(scaleY)*640.0f/960.0f * (Screen.width/(float)Screen.height);
 	}
 	
 	public static float getMultiObjPosX(float x) 

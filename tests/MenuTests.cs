@@ -104,7 +104,7 @@ public class MenuTests
 		Assert.InRange(part.Length, 1, 10);
 		Engine.Wait(2);
 		Assert.StartsWith(part, Play.Text("HelpText"));
-		Assert.True(Play.Text("HelpText").Length > 20);
+		Assert.Equal("How to play", Play.Text("HelpText"));
 		Play.Tap("BackButton");
 		Assert.Equal("MainMenu", Application.loadedLevelName);
 		Engine.LoadScene("Help");

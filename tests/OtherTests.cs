@@ -4,10 +4,12 @@ using Xunit;
 
 public class OtherTests
 {
-	[Fact]
-	public void J21_Killing_the_level_count_completes_it()
+	/// <summary>Level 1 from the intro, both barrels first, then single shots; spare bullets go
+	/// into the sky so that the last bullet kills the last enemy, late at 00:01 if asked.</summary>
+	static GameController CompleteLevel1(int unlocked, bool late = false)
 	{
 		GameController game = Play.Level(1, true, 5);
+		PlayerPrefs.SetInt(Constants.PLAYER_PREF_LEVELS_UNLOCKED, unlocked);
 		PlayerPrefs.SetFloat(Constants.PLAYER_PREF_MAX_SCORE, 900);
 		Engine.Wait(0.4f);
 		Play.Shoot(Host.Center(GameObject.Find("Barrel1")));
@@ -16,18 +18,35 @@ public class OtherTests
 		Engine.Wait(1);
 		for (int i = 0; i < 40 && !Constants.levelCompleted && game.sniperBulletsCount > 0; i++)
 		{
-			if (Play.Enemies().Count > 0) Play.Shoot(Play.Target());
+			if (game.sniperBulletsCount > 15 - game.enemiesKilled) Play.ShootSky();
+			else if (Play.Enemies().Count > 0)
+			{
+				while (late && game.enemiesKilled == 14 && Play.Text("Time") != "00:01") Engine.Frame();
+				Play.Shoot(Play.Target());
+			}
 			Engine.Wait(1);
 		}
+		return game;
+	}
+
+	[Fact]
+	public void J21_Killing_the_level_count_completes_it()
+	{
+		GameController game = CompleteLevel1(1);
 		Assert.True(Constants.levelCompleted);
+		Assert.Equal(0, game.sniperBulletsCount);
+		Assert.False(Constants.gameOver || Play.Shown("GameOverLayer"));
 		Assert.Equal(2, PlayerPrefs.GetInt(Constants.PLAYER_PREF_LEVELS_UNLOCKED));
 		Assert.Equal(1500, PlayerPrefs.GetFloat(Constants.PLAYER_PREF_MAX_SCORE));
 		Assert.False(Play.Shown("LevelCompletedLayer"));
+		Engine.Key(KeyCode.Escape);
+		Assert.False(Play.Shown("GamePausedLayer"));
 		Engine.Wait(1.1f);
 		Assert.True(Play.Shown("LevelCompletedLayer") && Play.Shown("Results"));
+		Engine.Key(KeyCode.Escape);
+		Assert.False(Play.Shown("GamePausedLayer"));
 		Assert.Equal(0, Time.timeScale);
-		int used = 12 - game.sniperBulletsCount;
-		Assert.Equal(new[] { "1500", (15 - game.headshots).ToString(), game.headshots.ToString(), (int)(15f / used * 100) + "%" },
+		Assert.Equal(new[] { "1500", (15 - game.headshots).ToString(), game.headshots.ToString(), "125%" },
 			new[] { "ScoreResult", "KillsResult", "HeadshotsResult", "AccuracyResult" }.Select(Play.Text));
 		Play.Tap("ContinueButton");
 		Assert.Equal("SelectLevel", Application.loadedLevelName);
@@ -36,6 +55,11 @@ public class OtherTests
 		Engine.Wait(1.2f);
 		Assert.Equal(start - 7.8f, GameObject.Find("Levels").transform.position.x, 3);
 		Assert.Empty(Engine.Errors);
+		CompleteLevel1(3, true);
+		Assert.True(Constants.levelCompleted);
+		Assert.Equal(3, PlayerPrefs.GetInt(Constants.PLAYER_PREF_LEVELS_UNLOCKED));
+		Engine.Wait(2.1f);
+		Assert.True(Play.Shown("LevelCompletedLayer") && !Play.Shown("GameOverLayer"));
 	}
 
 	[Fact]
@@ -177,7 +201,7 @@ public class OtherTests
 			t.localScale = new Vector3(3, 2, 1);
 			t.localPosition = new Vector3(3, 5, 0);
 			Assert.Equal(3.556f, Utils.getMultiObjectX(t), 3);
-			Assert.Equal(5.333f, Utils.getMultiObjectY(t), 3);
+			Assert.Equal(2.370f, Utils.getMultiObjectY(t), 3);
 			Utils.makeMultiresObject(t);
 			Assert.Equal("(3.6, 2.0, 1.0) (3.6, 5.0, 0.0)", t.localScale + " " + t.localPosition);
 		}
