@@ -27,8 +27,6 @@ public class FPSGunRotation : MonoBehaviour {
 
 		if (Input.touchCount > 0)
 		{
-			Touch touch = Input.GetTouch(0);
-			
 			rotationY += Input.GetTouch(0).deltaPosition.y * sensitivity;
 			// The clamped angle keeps accumulating while in Hide mode, so the gun jumps to it on
 			// the first touch after Hide ends.

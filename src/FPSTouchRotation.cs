@@ -36,8 +36,6 @@ public class FPSTouchRotation : MonoBehaviour {
 
 		if (Input.touchCount > 0)
 		{
-			Quaternion originalRotation = transform.rotation;
-			
 			// Only Moved touches are read, so a finger held still does not turn the view.
 			if (Input.GetTouch(0).phase == TouchPhase.Moved)
 			{

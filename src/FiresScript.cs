@@ -26,14 +26,14 @@ public class FiresScript : MonoBehaviour {
 	public void InitializeFire1(){
 		if (!fire1Initialized) {
 			fire1Initialized = true;
-			GameObject clone = Instantiate(fire_prefab, fire1Position.position, transform.rotation) as GameObject;
+			Instantiate(fire_prefab, fire1Position.position, transform.rotation);
 		}
 	}
 
 	public void InitializeFire2(){
 		if (!fire2Initialized) {
 			fire2Initialized = true;
-			GameObject clone = Instantiate(fire_prefab, fire2Position.position, transform.rotation) as GameObject;
+			Instantiate(fire_prefab, fire2Position.position, transform.rotation);
 		}
 	}
 }

@@ -138,7 +138,7 @@ public class GameController : MonoBehaviour
 
 	void StartTutorial ()
 	{
-		GameObject clone = Instantiate(enemyPrefab) as GameObject;
+		Instantiate(enemyPrefab);
 	}
 
 	/// <summary>
@@ -172,7 +172,7 @@ public class GameController : MonoBehaviour
 		
 		for(int i=0;i<Constants.initialMaxEnemies;i++)
 		{
-			GameObject clone = Instantiate(enemyPrefab) as GameObject;
+			Instantiate(enemyPrefab);
 		}
 
 	}

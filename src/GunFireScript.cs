@@ -117,7 +117,7 @@ public class GunFireScript : MonoBehaviour {
 			//Launch barrel and destroy it after 2 seconds
 			else if(hit.collider.transform.tag == "Barrel")
 			{	
-				var clone = Instantiate(blast, hit.point, transform.rotation);	
+				Instantiate(blast, hit.point, transform.rotation);	
 				Debug.Log(hit.transform.name);
 				// Barrels are told apart by name: each lights its own fire, is pushed along local
 				// -x and is destroyed 2 s later.
@@ -141,11 +141,11 @@ public class GunFireScript : MonoBehaviour {
 				}
 
 			}else if(hit.collider.transform.tag == "Car"){
-				var clone = Instantiate(metalImpactParticleSystem, hit.point, transform.rotation);										
+				Instantiate(metalImpactParticleSystem, hit.point, transform.rotation);										
 			}			
 			else
 			{
-				var cloneDustEffect = Instantiate(concereteImpactParticleSystem, hit.point, transform.rotation);		
+				Instantiate(concereteImpactParticleSystem, hit.point, transform.rotation);		
 			}
 		}	
 		// Runs whether or not the ray hit anything, so every press fires and starts the cooldown.
@@ -172,11 +172,11 @@ public class GunFireScript : MonoBehaviour {
 		
 		if(Constants.isHeadshot)
 		{ 			
-			var cloneSniper2 = Instantiate(sniperBulletHeadShot, spawn.transform.position, spawn.transform.rotation);
+			Instantiate(sniperBulletHeadShot, spawn.transform.position, spawn.transform.rotation);
 		}
 		else
 		{ 			
-			var cloneSniper = Instantiate(sniperBullet, spawn.transform.position, spawn.transform.rotation);
+			Instantiate(sniperBullet, spawn.transform.position, spawn.transform.rotation);
 		}
 	}
 

@@ -21,17 +21,16 @@ public class ManageExplosionScript : MonoBehaviour
 		/// </summary>
 		public void ManageExplosion(Vector3 position)
 	{
-		GameObject[] enemyCount = GameObject.FindGameObjectsWithTag("Enemy");
+		GameObject[] enemies = GameObject.FindGameObjectsWithTag("Enemy");
 
-		for(int j=0;j<enemyCount.Length;j++)
+		for(int j=0;j<enemies.Length;j++)
 		{
-			Vector3 exppos = position;
-			float dist = Vector3.Distance(exppos,enemyCount[j].gameObject.transform.position);
+			float dist = Vector3.Distance(position,enemies[j].transform.position);
 
 			Debug.Log("Distance"+dist);
 			if(dist < Radius)
 			{
-				enemyCount[j].gameObject.GetComponent<CivilFighterHandler>().EnemyKilled();
+				enemies[j].GetComponent<CivilFighterHandler>().EnemyKilled();
 			}
 		}
 	}
