@@ -53,7 +53,7 @@ public class BulletHandler : MonoBehaviour
 				GameObject enemy = other.gameObject.transform.parent.parent.parent.parent.parent.parent.gameObject;
 				enemy.GetComponent<CivilFighterHandler>().EnemyKilled();
 				GameObject.Find("EventBroadcaster").GetComponent<EventBroadcaster>().HeadShot();
-				Destroy(gameObject, 00.1f);
+				Destroy(gameObject, 0.1f);
 			}
 			
 			else

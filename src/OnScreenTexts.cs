@@ -50,7 +50,7 @@ public class OnScreenTexts : MonoBehaviour
 		// Results truncate: 6 kills from 8 bullets gives 75%, and 2 from 3 gives 66%.
 		if(numberOfBulletsUsed != 0 && gameObject.GetComponent<GameController>().enemiesKilled != 0)
 		{
-			accuracyText_Result.text = ((int)(((float)gameObject.GetComponent<GameController>().enemiesKilled/(float)numberOfBulletsUsed) * ((float)100))).ToString()+"%";
+			accuracyText_Result.text = ((int)((float)gameObject.GetComponent<GameController>().enemiesKilled/numberOfBulletsUsed * 100)).ToString()+"%";
 		}
 
 	}
