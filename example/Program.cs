@@ -103,7 +103,8 @@ public static class Host
 		foreach (GameObject go in objects)
 		{
 			Renderer shade = go.GetComponent<Renderer>();
-			if (go.GetComponent<TextMesh>() != null && go.GetComponent<TextMesh>().text != "" && ScreenPoint(go).HasValue && (shade == null || shade.material.color.a > 0.05f)) texts.Add("\"" + go.GetComponent<TextMesh>().text + "\"");
+			TextMesh text = go.GetComponent<TextMesh>();
+			if (text != null && text.text != "" && ScreenPoint(go).HasValue && (shade == null || shade.material.color.a > 0.05f)) texts.Add("\"" + text.text + "\"");
 			if (Scenes.Buttons.Contains(go) && go.GetComponent<Collider>() != null && ScreenPoint(go).HasValue) buttons.Add(go.name);
 			if (go.name == "Lock" && ScreenPoint(go).HasValue) buttons.Add(go.transform.parent.name + " (locked)");
 			ParticleSystem ps = go.GetComponent<ParticleSystem>();
@@ -111,8 +112,7 @@ public static class Host
 			if ((ps != null && ps.isPlaying) || (pe != null && pe.emit)) effects.Add(go.name);
 			if ((go.GetComponent<iTween>() != null || go.GetComponent<SmoothTouchMovement>() != null) && !Scenes.Buttons.Contains(go))
 			{
-				Renderer r = go.GetComponent<Renderer>();
-				moving.Add(go.name + " at " + go.transform.position + " turned " + go.transform.eulerAngles + " scale " + F(go.transform.localScale.x) + (r != null ? " alpha " + F(r.material.color.a) : ""));
+				moving.Add(go.name + " at " + go.transform.position + " turned " + go.transform.eulerAngles + " scale " + F(go.transform.localScale.x) + (shade != null ? " alpha " + F(shade.material.color.a) : ""));
 			}
 		}
 		s.AppendLine("Texts: " + string.Join(" ", texts));
